@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class PetPool : MonoBehaviour
+{
+    public static PetPool Instance;
+
+    private void OnEnable()
+    {
+        if (PetPool.Instance == null)
+        {
+            PetPool.Instance = this;
+        }
+        
+        PetInstanciate();
+    }
+    
+    public GameObject[] PetObj;
+    
+    public void PetInstanciate()
+    {
+        for (int i = 0; i < GameDataManager.Instance.petColorIhave.Length; i++)
+        {
+            if (GameDataManager.Instance.petSlotData[i] != 0)
+            {
+                PetObj[GameDataManager.Instance.petSlotData[i] - 1].SetActive(true);
+            }
+        }
+    }
+
+    public void PetRefresh()
+    {
+        for (int i = 0; i < GameDataManager.Instance.petColorIhave.Length; i++)
+        {
+            if (GameDataManager.Instance.petSlotData[i] != 0)
+            {
+                PetObj[GameDataManager.Instance.petSlotData[i] - 1].SetActive(false);
+                PetObj[GameDataManager.Instance.petSlotData[i] - 1].SetActive(true);
+            }
+        }
+    }
+
+}

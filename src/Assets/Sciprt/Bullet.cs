@@ -1,0 +1,73 @@
+using UnityEngine;
+using System.Collections;
+
+public class Bullet : MonoBehaviour {
+    public Rigidbody2D myRigidbody2D;
+    [SerializeField] private float ballSpeed;
+
+    public GameObject goBall;
+    public Color Yellow;
+
+    private void OnEnable ()
+    {
+        if (myRigidbody2D == null)
+        {
+            myRigidbody2D = GetComponent<Rigidbody2D>();        
+        }
+        if (GameDataManager.Instance.isYellowMode)
+        {
+            goBall.GetComponent<SpriteRenderer>().color = Yellow;
+        }
+
+    }
+
+    public void ShootingAddForce(Vector2 moveDir)
+    {
+        moveDir.Normalize ();
+        myRigidbody2D.AddForce (moveDir * ballSpeed);
+
+        StartCoroutine (BallMoveCheck());
+    }
+
+    void Update()
+    {
+        if (transform.position.y >= 6f || transform.position.y <= -6f)
+        {
+            gameObject.SetActive (false);
+        }
+
+        if (transform.position.x >= 4.5f || transform.position.x <= -4.5f)
+        {
+            gameObject.SetActive (false);
+        }
+
+        if (!PlayerMove.Instance.playerLive)
+        {
+            gameObject.SetActive (false);
+        }
+    }
+
+    IEnumerator BallMoveCheck()
+    {
+        float checktotal = 0;
+        float checkTime = 0.4f;
+        Vector2 currentPos = new Vector2 (transform.position.x, transform.position.y);
+
+        while (true) 
+        {
+            checktotal += Time.deltaTime;
+            if (checktotal > checkTime) 
+            {
+                Vector2 newPos = new Vector2 (transform.position.x, transform.position.y);
+                float distance = Vector2.Distance (currentPos, newPos);
+                if (distance < 0.2f) {
+                    gameObject.SetActive (false);
+                    yield break;
+                }
+                currentPos = new Vector2 (transform.position.x, transform.position.y);
+                checktotal = 0;
+            }
+            yield return null;
+        }
+    }
+}
