@@ -80,7 +80,7 @@ public class GameDataManager : MonoBehaviour
 
         if (!isResetOnce)
         {
-            ResetData();                    //#RESET CODE
+            Invoke("ResetData", 0f);        //#RESET CODE: 씬의 모든 오브젝트가 깨어난 뒤
         }
     }
 
