@@ -81,21 +81,28 @@ public static class Program
         }
     }
 
+    // What can be seen: active, and not scaled down to nothing.
+    static bool Seen(Component c)
+    {
+        Vector3 scale = c.transform.lossyScale;
+        return scale.x != 0 && scale.y != 0;
+    }
+
     static void Show()
     {
-        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled))
+        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && Seen(t)))
         {
             Console.WriteLine(text.name + ": " + text.text.Replace("\n", " "));
         }
-        foreach (Slider slider in UnityEngine.Object.FindObjectsOfType<Slider>())
+        foreach (Slider slider in UnityEngine.Object.FindObjectsOfType<Slider>().Where(Seen))
         {
             Console.WriteLine(slider.name + ": " + slider.value.ToString("0.0", CultureInfo.InvariantCulture) + " / " + slider.maxValue.ToString(CultureInfo.InvariantCulture));
         }
-        foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>())
+        foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(Seen))
         {
             Console.WriteLine(sprite.name + " " + (Vector2)sprite.transform.position);
         }
-        foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+        foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(Seen))
         {
             Console.WriteLine(mesh.name + ": " + mesh.text + " " + (Vector2)mesh.transform.position);
         }

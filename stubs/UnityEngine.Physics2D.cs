@@ -57,23 +57,41 @@ namespace UnityEngine
     {
         internal static void Simulate(float step)
         {
-            List<GameObject> live = Engine.objects.Where(g => g.activeInHierarchy).ToList();
-            foreach (Rigidbody2D b in live.SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
+            List<Collider2D> colliders = new List<Collider2D>();
+            foreach (GameObject g in Engine.objects.ToArray())
             {
-                if (!b.isKinematic)
-                    b.velocity += b.force * (step / b.mass);
-                b.force = Vector2.zero;
-                b.transform.position = (Vector2)b.transform.position + b.velocity * step;
+                if (!g.activeInHierarchy)
+                    continue;
+                foreach (Component c in g.components.ToArray())
+                {
+                    if (c is Rigidbody2D b)
+                    {
+                        if (!b.isKinematic)
+                            b.velocity += b.force * (step / b.mass);
+                        b.force = Vector2.zero;
+                        b.transform.position = (Vector2)b.transform.position + b.velocity * step;
+                    }
+                    else if (c is Collider2D col && col.enabled)
+                        colliders.Add(col);
+                }
             }
 
-            List<Collider2D> colliders = live.SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            int n = colliders.Count;
+            Vector2[] centers = new Vector2[n];
+            float[] reach = new float[n];
+            for (int i = 0; i < n; i++)
+            {
+                centers[i] = colliders[i].transform.position;
+                reach[i] = colliders[i] is CircleCollider2D circle ? Radius(circle) : Half((BoxCollider2D)colliders[i]).magnitude;
+            }
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             List<(Collider2D, Collider2D, Vector2)> began = new List<(Collider2D, Collider2D, Vector2)>();
-            for (int i = 0; i < colliders.Count; i++)
-                for (int j = i + 1; j < colliders.Count; j++)
+            for (int i = 0; i < n; i++)
+                for (int j = i + 1; j < n; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject == b.gameObject || !Overlap(a, b, out Vector2 normal))
+                    float dx = centers[i].x - centers[j].x, dy = centers[i].y - centers[j].y, r = reach[i] + reach[j];
+                    if (dx * dx + dy * dy >= r * r || a.gameObject == (object)b.gameObject || !Overlap(a, b, out Vector2 normal))
                         continue;
                     now.Add((a, b));
                     if (!Engine.contacts.ContainsKey((a, b)))

@@ -658,11 +658,12 @@ namespace UnityEngine
         // The application quits: OnApplicationQuit, then every object goes; time starts again.
         public static void Quit()
         {
-            Engine.Broadcast("OnApplicationQuit", Engine.objects.ToList());
+            Engine.Broadcast("OnApplicationQuit", Engine.objects.ToArray());
             foreach (GameObject g in Engine.objects.ToList())
                 Engine.DestroyNow(g);
             Engine.coroutines.Clear();
             Engine.invokes.Clear();
+            Engine.toStart.Clear();
             Engine.toDestroy.Clear();
             Engine.contacts.Clear();
             SceneManagement.SceneManager.pending = null;
@@ -679,6 +680,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<Object> toDestroy = new List<Object>();
+        internal static readonly List<Behaviour> toStart = new List<Behaviour>();
         internal static readonly Dictionary<(Collider2D, Collider2D), bool> contacts = new Dictionary<(Collider2D, Collider2D), bool>();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int frame;
@@ -697,13 +699,13 @@ namespace UnityEngine
             {
                 fixedTime -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
-                Broadcast("FixedUpdate", objects.ToList());
+                Broadcast("FixedUpdate", objects.ToArray());
                 Physics2D.Simulate(Time.fixedDeltaTime);
                 Time.inFixedStep = false;
             }
 
             RunStarts();
-            Broadcast("Update", objects.ToList());
+            Broadcast("Update", objects.ToArray());
 
             foreach (var inv in invokes.Where(i => i.time <= Time.time).ToList())
             {
@@ -754,16 +756,18 @@ namespace UnityEngine
 
         private static void RunStarts()
         {
-            foreach (GameObject g in objects.ToList())
-                foreach (Behaviour b in g.components.OfType<Behaviour>().ToList())
-                    if (!b.started && b.enableCalled && g.activeInHierarchy)
-                    {
-                        b.started = true;
-                        Call(b, "Start");
-                    }
+            foreach (Behaviour b in toStart.ToList())
+            {
+                toStart.Remove(b);
+                if (!b.started && b.enableCalled && !b.destroyed)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
+            }
         }
 
-        internal static void Broadcast(string message, List<GameObject> targets, params object[] args)
+        internal static void Broadcast(string message, GameObject[] targets, params object[] args)
         {
             foreach (GameObject g in targets)
                 Send(g, message, args);
@@ -771,9 +775,9 @@ namespace UnityEngine
 
         internal static void Send(GameObject g, string message, params object[] args)
         {
-            foreach (Behaviour b in g.components.OfType<Behaviour>().ToList())
+            foreach (Component c in g.components.ToArray())
             {
-                if (!b.enableCalled || b.destroyed || !g.activeInHierarchy)
+                if (!(c is MonoBehaviour b) || Find(b.GetType(), message) == null || !b.enableCalled || b.destroyed || !g.activeInHierarchy)
                     continue;
                 if (!b.started && (message == "Update" || message == "FixedUpdate"))
                 {
@@ -848,6 +852,8 @@ namespace UnityEngine
                 if (want && !b.enableCalled)
                 {
                     b.enableCalled = true;
+                    if (!b.started && b is MonoBehaviour)
+                        toStart.Add(b);
                     Call(b, "OnEnable");
                 }
                 else if (!want && b.enableCalled)
