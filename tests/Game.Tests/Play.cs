@@ -17,19 +17,21 @@ static class Play
     // What the game and the stand-ins printed since the last (re)start.
     public static string Said => output.ToString();
 
-    // A first start from empty data (it resets the data and reloads the scene), then the given coins saved
-    // and the program started again.
-    public static void Start(int coins = 0, int seed = 1)
+    // A first start from empty data: it resets the data and reloads the scene.
+    public static void FirstStart()
     {
         EngineHost.Quit();
         ObscuredPrefs.DeleteAll();
-        UnityEngine.Random.InitState(seed);
+        UnityEngine.Random.InitState(1);
         Load();
-        if (coins > 0)
-        {
-            ObscuredPrefs.SetInt("GameCoin", coins);
-            Restart();
-        }
+    }
+
+    // After the first start, the given coins saved and the program started again.
+    public static void Start(int coins = 0)
+    {
+        FirstStart();
+        ObscuredPrefs.SetInt("GameCoin", coins);
+        Restart();
     }
 
     // The program quits and starts again: saved data kept.

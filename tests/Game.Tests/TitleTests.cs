@@ -7,7 +7,7 @@ public class TitleTests
     [Fact]
     public void FirstStartResetsTheDataOnceAndShowsTheTitle()
     {
-        Play.Start();
+        Play.FirstStart();
 
         Assert.Equal(1, Play.Count("RESET : DATA"));
         Assert.True(ObscuredPrefs.GetBool("IsResetOnce", false));

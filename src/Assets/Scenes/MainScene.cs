@@ -101,7 +101,7 @@ public static class MainScene
         eggBomb.myParticle = World("myParticle", itemBomb).AddComponent<ParticleSystem>();
         eggBomb.eggBg = Sprite("eggBg", itemBomb).GetComponent<SpriteRenderer>();
         eggBomb.eggBg.tag = "ItemBomb";
-        eggBomb.bombCol = Circle(eggBomb.eggBg.gameObject, 1.5f, true);
+        eggBomb.bombCol = Circle(eggBomb.eggBg.gameObject, 3f, true);
         eggBomb.eggYellow = Sprite("eggYellow", itemBomb).GetComponent<SpriteRenderer>();
         eggBomb.eggChick = Sprite("eggChick", itemBomb).GetComponent<SpriteRenderer>();
 
