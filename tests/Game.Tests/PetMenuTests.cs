@@ -102,26 +102,54 @@ public class PetMenuTests
         Assert.False(Play.Tap("petGetTimerBtn1"));
     }
 
+    static float FromSlot(int pet, int slot)
+    {
+        return Vector2.Distance(PetPool.Instance.PetObj[pet].transform.position, PlayerMove.Instance.petSlot[slot].position);
+    }
+
     [Fact]
     public void UnfollowClosesUpTheSlotsAndFollowTakesTheFirstFreeOne()
     {
         Play.Start();
         Own(0, 0);
         Own(1, 1);
+        Own(2, 2);
         Play.Restart();
         OpenMenu();
 
         Play.Tap("followBtn0");
-        Assert.Equal(new[] { 2, 0, 0, 0 }, GameDataManager.Instance.petSlotData);
+        Assert.Equal(new[] { 2, 3, 0, 0 }, GameDataManager.Instance.petSlotData);
         Assert.Equal("Follow", Play.Text("follow0"));
-        Assert.Equal("Follow", Play.Text("txtPetEmptySlot1"));
-        Play.Wait(1.5f);
+        Assert.Equal("Follow", Play.Text("txtPetEmptySlot2"));
+        Play.Wait(2);
+        Play.Tap("followBtn1");
+        Assert.Equal(new[] { 3, 0, 0, 0 }, GameDataManager.Instance.petSlotData);
+        Play.Wait(6);
         Assert.False(PetPool.Instance.PetObj[0].activeSelf);
+        Assert.False(PetPool.Instance.PetObj[1].activeSelf);
+        Assert.True(FromSlot(2, 0) < 0.3f);
 
         Play.Tap("followBtn0");
-        Assert.Equal(new[] { 2, 1, 0, 0 }, GameDataManager.Instance.petSlotData);
+        Assert.Equal(new[] { 3, 1, 0, 0 }, GameDataManager.Instance.petSlotData);
         Assert.Equal("UnFollow", Play.Text("follow0"));
         Assert.True(PetPool.Instance.PetObj[0].activeSelf);
-        Assert.Equal(new[] { 2, 1, 0, 0 }, new[] { ObscuredPrefs.GetInt("PetSlot0Pet", 0), ObscuredPrefs.GetInt("PetSlot1Pet", 0), 0, 0 });
+        Assert.Equal(1, ObscuredPrefs.GetInt("PetSlot1Pet", 0));
+    }
+
+    [Fact]
+    public void AnOwnedPetThatDoesNotFollowStaysAwayAfterAStartAgain()
+    {
+        Play.Start();
+        Own(0, 0);
+        Own(1, 1);
+        Play.Restart();
+        OpenMenu();
+        Play.Tap("followBtn0");
+
+        Play.Restart();
+
+        Assert.False(PetPool.Instance.PetObj[0].activeSelf);
+        Assert.True(PetPool.Instance.PetObj[1].activeSelf);
+        Assert.DoesNotContain("exception", Play.Said);
     }
 }

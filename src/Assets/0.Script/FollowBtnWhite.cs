@@ -104,8 +104,8 @@ public class FollowBtnWhite : MonoBehaviour
                 {
                     if (GameDataManager.Instance.petSlotData[j] != 0)
                     {
-                        PetPool.Instance.PetObj[j].SetActive(false);
-                        PetPool.Instance.PetObj[j].SetActive(true);
+                        PetPool.Instance.PetObj[GameDataManager.Instance.petSlotData[j] - 1].SetActive(false);
+                        PetPool.Instance.PetObj[GameDataManager.Instance.petSlotData[j] - 1].SetActive(true);
                     }
                 }
 
@@ -173,8 +173,8 @@ public class FollowBtnWhite : MonoBehaviour
         {
             if(GameDataManager.Instance.petSlotData[i] != 0)
             {
-            PetPool.Instance.PetObj[i].SetActive(false);
-            PetPool.Instance.PetObj[i].SetActive(true);
+            PetPool.Instance.PetObj[GameDataManager.Instance.petSlotData[i] - 1].SetActive(false);
+            PetPool.Instance.PetObj[GameDataManager.Instance.petSlotData[i] - 1].SetActive(true);
 
             }
         }

@@ -77,6 +77,11 @@ public class PetMoveBrown : MonoBehaviour
         if (myTarget == null)
         {
             MyPositionSetting();
+            if (myTarget == null) //따라갈 슬롯이 없으면.
+            {
+                gameObject.SetActive(false);
+                return;
+            }
         }
 
         transform.position = Vector2.Lerp(transform.position,

@@ -73,6 +73,11 @@ public class PetMoveWhite : MonoBehaviour {
         if (myTarget == null)
         {
             MyPositionSetting();
+            if (myTarget == null) //따라갈 슬롯이 없으면.
+            {
+                gameObject.SetActive(false);
+                return;
+            }
         }
 
         transform.position = Vector2.Lerp(transform.position,

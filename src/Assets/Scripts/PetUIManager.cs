@@ -347,8 +347,8 @@ public class PetUIManager : MonoBehaviour
                 {
                     if(GameDataManager.Instance.petSlotData[j] != 0)
                     {
-                        PetPool.Instance.PetObj[j].SetActive(false);
-                        PetPool.Instance.PetObj[j].SetActive(true);
+                        PetPool.Instance.PetObj[GameDataManager.Instance.petSlotData[j] - 1].SetActive(false);
+                        PetPool.Instance.PetObj[GameDataManager.Instance.petSlotData[j] - 1].SetActive(true);
                     }
                 }
                 break;

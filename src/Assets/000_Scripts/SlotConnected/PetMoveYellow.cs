@@ -81,6 +81,11 @@ public class PetMoveYellow : MonoBehaviour
         if (myTarget == null)
         {
             MyPositionSetting();
+            if (myTarget == null) //따라갈 슬롯이 없으면.
+            {
+                gameObject.SetActive(false);
+                return;
+            }
         }
         
         transform.position = Vector2.Lerp(transform.position, myTarget.position, Time.deltaTime * moveSpeed);
