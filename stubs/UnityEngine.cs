@@ -88,11 +88,9 @@ namespace UnityEngine
         public float z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 forward => new Vector3(0, 0, 1);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
@@ -122,8 +120,6 @@ namespace UnityEngine
             double half = z * Math.PI / 360.0;
             return new Quaternion(0, 0, (float)Math.Sin(half), (float)Math.Cos(half));
         }
-
-        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
         internal float angleZ => (float)(Math.Atan2(z, w) * 360.0 / Math.PI);
 
@@ -157,7 +153,6 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color yellow => new Color(1, 0.92f, 0.016f, 1);
     }
 
     public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
@@ -241,8 +236,6 @@ namespace UnityEngine
                 if (t != typeof(RectTransform) && t != typeof(Transform))
                     AddComponent(t);
         }
-
-        public GameObject() : this("New Game Object") { }
 
         internal GameObject(string name, Transform t)
         {
@@ -341,8 +334,6 @@ namespace UnityEngine
                 Engine.SyncObject(gameObject);
             }
         }
-
-        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
     }
 
     public sealed class Coroutine
@@ -374,11 +365,6 @@ namespace UnityEngine
             Engine.coroutines.Add(c);
             Engine.Resume(c);
             return c;
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.coroutines.RemoveAll(c => c.owner == (object)this);
         }
 
         public void Invoke(string methodName, float time)
@@ -508,7 +494,6 @@ namespace UnityEngine
 
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 
-        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
     }
 
     public static class Debug
@@ -583,11 +568,10 @@ namespace UnityEngine
         public string text = "";
     }
 
+    // Nothing is drawn: playing shows nothing.
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class AudioClip : Object
