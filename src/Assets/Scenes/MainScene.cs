@@ -177,7 +177,7 @@ public static class MainScene
         PetPool pets = petPool.AddComponent<PetPool>();
         pets.PetObj = new GameObject[4];
 
-        GameObject petWhite = Pet("petWhite", petPool, 1, out GameObject whiteNeck);
+        GameObject petWhite = Pet("petWhite", petPool, out GameObject whiteNeck);
         PetMoveWhite moveWhite = petWhite.AddComponent<PetMoveWhite>();
         Inspector(moveWhite, "myPetNum", 1);
         moveWhite.myNeck = whiteNeck;
@@ -186,7 +186,7 @@ public static class MainScene
         moveWhite.PetBulletObjectPool = petBulletPool;
         pets.PetObj[0] = petWhite;
 
-        GameObject petYellow = Pet("petYellow", petPool, 2, out GameObject yellowNeck);
+        GameObject petYellow = Pet("petYellow", petPool, out GameObject yellowNeck);
         PetMoveYellow moveYellow = petYellow.AddComponent<PetMoveYellow>();
         Inspector(moveYellow, "myPetNum", 2);
         moveYellow.myNeck = yellowNeck;
@@ -194,7 +194,7 @@ public static class MainScene
         moveYellow.myLazorHead = Sprite("myLazorHead", yellowNeck, 0, 0.3f);
         pets.PetObj[1] = petYellow;
 
-        GameObject petBrown = Pet("petBrown", petPool, 3, out GameObject brownNeck);
+        GameObject petBrown = Pet("petBrown", petPool, out GameObject brownNeck);
         PetMoveBrown moveBrown = petBrown.AddComponent<PetMoveBrown>();
         Inspector(moveBrown, "myPetNum", 3);
         moveBrown.myNeck = brownNeck;
@@ -204,7 +204,7 @@ public static class MainScene
         Circle(moveBrown.goCircleCol2d, 1.5f, true);
         pets.PetObj[2] = petBrown;
 
-        GameObject petChocolate = Pet("petChocolate", petPool, 4, out GameObject chocolateNeck);
+        GameObject petChocolate = Pet("petChocolate", petPool, out GameObject chocolateNeck);
         PetMoveChocolate moveChocolate = petChocolate.AddComponent<PetMoveChocolate>();
         Inspector(moveChocolate, "myPetNum", 4);
         moveChocolate.myNeck = chocolateNeck;
@@ -552,7 +552,7 @@ public static class MainScene
         return lazor;
     }
 
-    static GameObject Pet(string name, GameObject petPool, int petNum, out GameObject neck)
+    static GameObject Pet(string name, GameObject petPool, out GameObject neck)
     {
         GameObject pet = Sprite(name, petPool);
         neck = World("myNeck", pet);
