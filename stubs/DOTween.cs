@@ -46,7 +46,6 @@ namespace DG.Tweening
         internal float delay;
         internal int loops = 1;
         internal LoopType loopType;
-        internal Ease ease = Ease.Linear;
         internal TweenCallback onComplete;
         internal float elapsed;
         internal bool started;
@@ -115,12 +114,10 @@ namespace DG.Tweening
             t.set(t.loopType == LoopType.Yoyo && loop % 2 == 1 ? 1 - p : p);
         }
 
-        // Sets the value the last loop ends on (the start after an even number of Yoyo loops), then calls back.
         private static void Complete(Tweener t)
         {
             Remove(t);
-            bool backAtStart = t.loopType == LoopType.Yoyo && t.loops > 0 && t.loops % 2 == 0 && t.duration > 0;
-            t.set(backAtStart ? 0 : 1);
+            t.set(1);
             if (t.onComplete == null)
                 return;
             try
@@ -140,23 +137,11 @@ namespace DG.Tweening
             pending.Remove(t);
         }
 
-        internal static int Kill(Component target, bool complete)
+        internal static int Kill(Component target)
         {
             List<Tween> found = active.Concat(pending).Where(t => !t.killed && ReferenceEquals(t.target, target)).ToList();
-            foreach (Tweener t in found)
-            {
-                if (!complete || t.killed || t.loops < 0)
-                {
-                    Remove(t);
-                    continue;
-                }
-                if (!t.captured)
-                {
-                    t.captured = true;
-                    t.capture();
-                }
-                Complete(t);
-            }
+            foreach (Tween t in found)
+                Remove(t);
             return found.Count;
         }
 
@@ -177,9 +162,9 @@ namespace DG.Tweening
             return t;
         }
 
+        // Easing is linear whatever the ease.
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.ease = ease;
             return t;
         }
 
@@ -204,8 +189,8 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        // Kills the tweens of that target (completing them first when complete is true); returns how many.
-        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
+        // Kills the tweens of that target without completing them (the scripts never ask to complete); returns how many.
+        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target);
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
@@ -293,7 +278,7 @@ namespace DG.Tweening
             return To(target, duration, () => target.sizeDelta, v => target.sizeDelta = v, endValue);
         }
 
-        // A new random offset (up to strength, shrinking when fadeOut) every tick; vibrato and randomness are not used.
+        // A new random offset (up to strength, shrinking when fadeOut) every tick; vibrato, randomness and snapping are not used.
         public static Tweener DOShakeAnchorPos(this RectTransform target, float duration, float strength, int vibrato, float randomness, bool snapping, bool fadeOut)
         {
             Vector2 from = Vector2.zero;
@@ -301,8 +286,7 @@ namespace DG.Tweening
             {
                 float angle = UnityEngine.Random.Range(0f, 2 * (float)Math.PI);
                 float size = p >= 1 ? 0 : strength * UnityEngine.Random.value * (fadeOut ? 1 - p : 1);
-                Vector2 v = from + new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * size;
-                target.anchoredPosition = snapping && p < 1 ? new Vector2((float)Math.Round(v.x), (float)Math.Round(v.y)) : v;
+                target.anchoredPosition = from + new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * size;
             });
         }
 

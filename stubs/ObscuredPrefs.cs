@@ -30,8 +30,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static string GetString(string key) => Get(key, "");
 
-        public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
-
         public static void SetBool(string key, bool value) => Set(key, value);
 
         public static void SetInt(string key, int value) => Set(key, value);
@@ -119,9 +117,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
                 }
                 sb.Append('\n');
             }
-            string tmp = path + ".tmp";
-            File.WriteAllText(tmp, sb.ToString());
-            File.Move(tmp, path, true);
+            File.WriteAllText(path, sb.ToString());
         }
 
         private static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", "\\r");

@@ -100,7 +100,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
 
-        public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
     // Only rotations about z are made, so only those are right.
@@ -222,8 +221,6 @@ namespace UnityEngine
         public string tag = "Untagged";
 
         public Transform transform { get; private set; }
-
-        public GameObject gameObject => this;
 
         public GameObject(string name, params Type[] components)
         {
@@ -385,7 +382,7 @@ namespace UnityEngine
         public Quaternion localRotation { get => rot; set => rot = value; }
         public Vector3 localScale { get => scale; set => scale = value; }
 
-        public Transform root => parentTransform == null ? this : parentTransform.root;
+        internal Transform root => parentTransform == null ? this : parentTransform.root;
 
         public Transform parent
         {
@@ -433,8 +430,6 @@ namespace UnityEngine
             set => rot = parentTransform == null ? value : Quaternion.Euler(0, 0, value.angleZ - parentTransform.rotation.angleZ);
         }
 
-        public Vector3 eulerAngles => rotation.eulerAngles;
-
         public Vector3 position
         {
             get => parentTransform == null ? pos : parentTransform.TransformPoint(pos);
@@ -481,7 +476,7 @@ namespace UnityEngine
 
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta * timeScale;
 
-        public static float time => scaledTime;
+        internal static float time => scaledTime;
     }
 
     public static class Random

@@ -5,8 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 
@@ -78,13 +76,11 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; }
         public string storeSpecificId { get; }
-        public ProductType type { get; }
 
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
+        public ProductDefinition(string id, string storeSpecificId)
         {
             this.id = id;
             this.storeSpecificId = storeSpecificId;
-            this.type = type;
         }
     }
 
@@ -141,7 +137,7 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             products.RemoveAll(p => p.id == id);
-            products.Add(new ProductDefinition(id, storeIDs?.For("GooglePlay") ?? id, type));
+            products.Add(new ProductDefinition(id, storeIDs?.For("GooglePlay") ?? id));
             return this;
         }
 
@@ -213,21 +209,17 @@ namespace UnityEngine.Purchasing
         {
             JsonSerializerOptions options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
             string token = Guid.NewGuid().ToString("N") + "." + Guid.NewGuid().ToString("N");
-            string digits = "";
-            while (digits.Length < 17)
-                digits += System.Random.Shared.Next(10);
-            string orderId = "GPA." + digits.Substring(0, 4) + "-" + digits.Substring(4, 4) + "-" + digits.Substring(8, 4) + "-" + digits.Substring(12, 5);
             string json = JsonSerializer.Serialize(new Dictionary<string, object>
             {
-                ["orderId"] = orderId,
+                ["orderId"] = "GPA." + token.Substring(0, 16),
                 ["packageName"] = Application.identifier,
                 ["productId"] = product.definition.storeSpecificId,
                 ["purchaseTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
                 ["purchaseState"] = 0,
                 ["purchaseToken"] = token,
             }, options);
-            string signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(json)));
-            string payload = JsonSerializer.Serialize(new Dictionary<string, string> { ["json"] = json, ["signature"] = signature }, options);
+            // the stand-in signs nothing
+            string payload = JsonSerializer.Serialize(new Dictionary<string, string> { ["json"] = json, ["signature"] = "" }, options);
             return JsonSerializer.Serialize(new Dictionary<string, string>
             {
                 ["Store"] = "GooglePlay",

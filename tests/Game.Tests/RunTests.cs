@@ -46,7 +46,7 @@ public class RunTests
         Assert.Empty(Object.FindObjectsOfType<Bullet>());
         Play.Wait(0.1f);
         Bullet ball = Assert.Single(Object.FindObjectsOfType<Bullet>());
-        Assert.InRange(PlayerMove.Instance.myNeck.transform.eulerAngles.z, 20f * 0.5f, 20f * 0.55f);
+        Assert.InRange(PlayerMove.Instance.myNeck.transform.rotation.eulerAngles.z, 20f * 0.5f, 20f * 0.55f);
         Vector2 facing = PlayerMove.Instance.shootingPos.position - PlayerMove.Instance.centerPos.position;
         Vector2 flying = ball.myRigidbody2D.velocity;
         facing.Normalize();
