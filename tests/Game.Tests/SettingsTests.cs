@@ -27,6 +27,14 @@ public class SettingsTests
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Play.Shown("settingLayout"));
         Assert.True(Play.Shown("btnSetting"));
+
+        // Music switched on after a start with music off plays.
+        Play.Restart();
+        Assert.Equal(0, Play.Count("sound: bgm"));
+        Play.Tap("btnSetting");
+        Play.Tap("btnBGM");
+        Assert.Equal(1, Play.Count("sound: bgm"));
+        Assert.True(ObscuredPrefs.GetBool("BGMON", false));
     }
 
     [Fact]

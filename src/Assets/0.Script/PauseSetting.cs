@@ -73,9 +73,9 @@ public class PauseSetting : MonoBehaviour
         }
         else
         {
+            AudioManager.Instance.isBGMOn = true;
             AudioManager.Instance.SetBGM("bgm");
             AudioManager.Instance.PlayBGM(true, 5f);
-            AudioManager.Instance.isBGMOn = true;
         }
 
         ObscuredPrefs.SetBool("BGMON", AudioManager.Instance.isBGMOn);
