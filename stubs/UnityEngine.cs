@@ -364,6 +364,11 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.coroutines.RemoveAll(c => c.owner == this);
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add((this, methodName, Time.time + time));

@@ -188,6 +188,33 @@ public class RunTests
     }
 
     [Fact]
+    public void TheYellowPetsLazerBreaksEveryBoxItKillsInOneFrame()
+    {
+        Play.Start();
+        ObscuredPrefs.SetInt("PetYellowIhave", 1);
+        ObscuredPrefs.SetInt("PetSlot0Pet", 2);
+        ObscuredPrefs.SetFloat("PetYellowDuration", 1);
+        Play.Restart();
+        Play.StartRun();
+        Assert.True(Play.WaitUntil(() => EnemySpawnManager.Instance.enemyBoxList.Count >= 2, 5));
+        EnemyBoxMove[] boxes = EnemySpawnManager.Instance.enemyBoxList.Take(2).ToArray();
+        Assert.True(Play.WaitUntil(() => PetMoveYellow.Instance.myLazor.activeSelf, 3));
+
+        Vector2 neck = PetMoveYellow.Instance.myNeck.transform.position;
+        Vector2 beam = (Vector2)PetMoveYellow.Instance.myLazor.transform.position - neck;
+        beam.Normalize();
+        for (int i = 0; i < 2; i++)
+        {
+            boxes[i].SetHP(1);
+            boxes[i].transform.position = neck + beam * (1 + i * 0.5f);
+        }
+        Assert.True(Play.WaitUntil(() => boxes.Any(b => !b.gameObject.activeSelf), 0.2f));
+
+        Assert.All(boxes, b => Assert.False(b.gameObject.activeSelf));
+        Assert.Empty(PetMoveYellow.Instance.enemyDeathNoteByPet);
+    }
+
+    [Fact]
     public void APooBombHitsTheBoxItTouchesByPetPooPower()
     {
         EnemyBoxMove box = RunWithABox(10);
@@ -225,10 +252,14 @@ public class RunTests
     public void ContinueByTheAdClearsTheBoxesNearAndTheRunGoesOnOnce()
     {
         Play.Start();
+        ObscuredPrefs.SetInt("PetWhiteIhave", 1);
+        Play.Restart();
         Play.StartRun();
         Play.Wait(6);
         Play.Die();
         Vector2 deadAt = EnemySpawnManager.Instance.PlayerDeadAnimationPoint;
+        int boxHP = GameDataManager.Instance.boxStartHP;
+        Play.Wait(2);
 
         Play.Tap("btnDeadUIBOX");
 
@@ -239,10 +270,30 @@ public class RunTests
         int boxes = EnemySpawnManager.Instance.enemyBoxList.Count;
         Play.Wait(2);
         Assert.True(EnemySpawnManager.Instance.enemyBoxList.Count > boxes);
+        // box hit points go on from where they were, the countdown is over
+        Assert.Equal(boxHP, GameDataManager.Instance.boxStartHP);
+        Play.Wait(3);
+        Assert.False(Play.Shown("goTearsSliderL"));
+        Assert.Equal(0, Play.Count("sound: gameoverclose"));
 
         Play.Die();
         Assert.True(Play.Shown("endingLayout"));
         Assert.False(Play.Shown("btnDeadUIBOX"));
+    }
+
+    [Fact]
+    public void AContinueBeforeTheCountdownBeginsStopsItToo()
+    {
+        Play.Start();
+        Play.StartRun();
+        Play.Wait(6);
+        Play.Die();
+
+        Play.Tap("btnDeadUIBOX");
+        Play.Wait(9);
+
+        Assert.False(Play.Shown("goTearsSliderL"));
+        Assert.Equal(0, Play.Count("sound: gameoverclose"));
     }
 
     static void ToEnding()

@@ -155,7 +155,7 @@ public class PetMoveYellow : MonoBehaviour
             enemy.PetLazorHitedUpdate();
         }
 
-        for (int i = 0; i < enemyDeathNoteByPet.Count; i++)
+        for (int i = enemyDeathNoteByPet.Count - 1; i >= 0; i--)
         {
             enemyDeathNoteByPet[i].LazorDeathNoteByPet();
             

@@ -786,6 +786,10 @@ public class UIManager : MonoBehaviour
     {
         btnSetting.SetActive(true);
 
+        //continue countdown X
+        StopAllCoroutines();
+        goSliderDead.transform.DOKill();
+
         //ContinueOnce
         RevivalOnce = true;
 
@@ -837,6 +841,7 @@ public class UIManager : MonoBehaviour
         txtContinue.transform.DOMoveY(-20, 0.5f);
         goSliderDead.transform.DOMoveY(-20, 0.5f);
 
+        StopAllCoroutines();
         StartCoroutine(CharacterTearsAnim());
 
         deadCharacter.transform.DOMoveY(20, 0.5f)

@@ -76,10 +76,10 @@ public class EnemySpawnManager : MonoBehaviour
 
                 GameObject newBox = null;
                 enemyObjectPool.TryGetNextObject(spawnPosition, Quaternion.identity, out newBox);
-                newBox.SetActive(true);
 
                 if (newBox)
                 {
+                    newBox.SetActive(true);
                     EnemyBoxMove boxScript = newBox.GetComponent<EnemyBoxMove>();
 
                     boxScript.SetHP(GameDataManager.Instance.boxStartHP);
@@ -157,7 +157,6 @@ public class EnemySpawnManager : MonoBehaviour
 
         GameObject newBox = null;
         enemyObjectPool.TryGetNextObject(spawnPosition, Quaternion.identity, out newBox);
-        newBox.SetActive(true);
 
         int hpAdded;
 
@@ -173,6 +172,7 @@ public class EnemySpawnManager : MonoBehaviour
 
         if (newBox)
         {
+            newBox.SetActive(true);
             EnemyBoxMove boxScript = newBox.GetComponent<EnemyBoxMove>();
 
             boxScript.SetHP(hpAdded);
@@ -213,6 +213,8 @@ public class EnemySpawnManager : MonoBehaviour
                 for(int i = 0 ; i < 30 ; i++)
                 {
                     yield return new WaitForSeconds(0.1f);
+                    if (!PlayerMove.Instance.playerLive)
+                        yield break;
                     InstanceEnemyBox();
                 }
 
@@ -263,10 +265,9 @@ public class EnemySpawnManager : MonoBehaviour
                             enemyObjectPool.TryGetNextObject(oldBoxPosition, Quaternion.identity, out botgo);
 
 
-                            botgo.SetActive(true);
-
                             if (botgo)
                             {
+                                botgo.SetActive(true);
                                 EnemyBoxMove boxScript = botgo.GetComponent<EnemyBoxMove>();
 
                                 boxScript.SetHP(newEnemyCur);

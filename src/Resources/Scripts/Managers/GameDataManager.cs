@@ -429,12 +429,13 @@ public class GameDataManager : MonoBehaviour
             petAdded3 = petLv[3] / 3 + 3;
         }
         int ballPowerAddedByRotateSpeed = fireSpeedLv / 3;
-        if (ballPowerAddedByRotateSpeed >= 1)
+        if (ballPowerAddedByRotateSpeed >= 1 && lastBoxHP <= 1)
         {
             boxStartHP = boxStartHP * ballPowerAddedByRotateSpeed;
         }
 
-        boxStartHP = boxStartHP + petAdded0 + petAdded1 + petAdded2 + petAdded3;
+        if (lastBoxHP <= 1)
+            boxStartHP = boxStartHP + petAdded0 + petAdded1 + petAdded2 + petAdded3;
 
         while (true)
         {
