@@ -31,6 +31,8 @@ public class SettingsTests
         // Music switched on after a start with music off plays.
         Play.Restart();
         Assert.Equal(0, Play.Count("sound: bgm"));
+        Play.Wait(4);
+        Assert.Equal(0f, AudioManager.Instance.bgmChannel.volume);
         Play.Tap("btnSetting");
         Play.Tap("btnBGM");
         Assert.Equal(1, Play.Count("sound: bgm"));

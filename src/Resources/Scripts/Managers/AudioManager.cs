@@ -77,7 +77,10 @@ public class AudioManager : MonoBehaviour
         }
 
         if (!isBGMOn)
+        {
+            bgmChannel.DOKill();
             bgmChannel.volume = 0;
+        }
 
     }
 
@@ -179,11 +182,11 @@ public class AudioManager : MonoBehaviour
         else
         {
             bgmChannel.volume = _volume;
+        }
 
-            for (int i = 0; i < effectChannel.Count; i++)
-            {
-                effectChannel[i].volume = _volume;
-            }
+        for (int i = 0; i < effectChannel.Count; i++)
+        {
+            effectChannel[i].volume = _volume;
         }
 
     }
