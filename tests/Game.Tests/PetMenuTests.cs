@@ -85,6 +85,7 @@ public class PetMenuTests
         Play.Start(coins: 10000);
         Own(0, 0);
         Own(1, 1);
+        Own(3, 2);
         ObscuredPrefs.SetInt("Pet1Level", 3);
         Play.Restart();
         OpenMenu();
@@ -97,6 +98,11 @@ public class PetMenuTests
         Assert.Equal(2.5f * 0.95f, PetMoveWhite.Instance.petWhiteFireSpeed, 3);
         Assert.Equal("Lv.2->Lv.3", Play.Text("goTxtLv0"));
         Assert.Equal("2,000", Play.Text("goTxtLvUpPrice0"));
+        // the chocolate pet's poo comes 0.1 s sooner a level
+        GameDataManager.Instance.gameCoin = 3000;
+        GameObject.Find("petGetTimerBtn3").GetComponent<PetGetButtonOnTheRight>().CheckPetIhaveOrNot();
+        Play.Tap("petGetTimerBtn3");
+        Assert.Equal(9.9f, PetMoveChocolate.Instance.petChocolatePooDuration, 3);
         GameDataManager.Instance.gameCoin = 1000;
         GameObject.Find("petGetTimerBtn1").GetComponent<PetGetButtonOnTheRight>().CheckPetIhaveOrNot();
         Assert.False(Play.Tap("petGetTimerBtn1"));

@@ -16,7 +16,7 @@ public class FollowBtnWhite : MonoBehaviour
 
     public int myPetNUM;
 
-    private void onEnable()
+    private void OnEnable()
     {
         DataSetting();
     }

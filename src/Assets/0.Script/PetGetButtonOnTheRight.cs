@@ -53,7 +53,7 @@ public class PetGetButtonOnTheRight : MonoBehaviour
                 goTxtTime.SetActive(false);
                 goTxtPrice.SetActive(false);
                 goTxtLv.GetComponent<Text>().text = "GET FREE!";
-                goTxtLv.GetComponent<RectTransform>().localPosition = new Vector3(goTxtLv.transform.position.x, 0, 1);
+                goTxtLv.GetComponent<RectTransform>().localPosition = new Vector3(goTxtLv.transform.localPosition.x, 0, 1);
             }
         }
         else       //가지고 있을떄.
@@ -253,7 +253,6 @@ public class PetGetButtonOnTheRight : MonoBehaviour
         PetMoveChocolate.Instance.petChocolatePooDuration = ObscuredPrefs.GetFloat("PetChocolatePooDuration", 10f);
         PetMoveChocolate.Instance.petLv3 = ObscuredPrefs.GetInt("Pet3Level", 1);
         PetMoveChocolate.Instance.petLv3 += 1;
-        PetMoveChocolate.Instance.petChocolatePooDuration -= 0.1f;
         if (PetMoveChocolate.Instance.petLv3 <= 100)
         {
 
