@@ -215,7 +215,7 @@ public class InappManager : MonoBehaviour
         fText = fText.Insert(fText.Length,"-> Lv."+iLv.ToString());
         txtFireLv.text = fText;
 
-        int iLv1 = GameDataManager.Instance.ballPower+3;
+        int iLv1 = GameDataManager.Instance.ballPower+5;
         string fText1 = "Lv." + GameDataManager.Instance.ballPower.ToString();
         fText1 = fText1.Insert(fText1.Length, "-> Lv." + iLv1.ToString());
         txtBallLv.text = fText1;
@@ -370,7 +370,7 @@ public class InappManager : MonoBehaviour
 
                 chickTrans.DOAnchorPos(randomPos, 0f);
                 chickTrans.DOAnchorPos(destination, 1).SetDelay(0.3f);
-                chickUIImg.DOFade(0, 0.7f).SetDelay(0.4f);
+                chickUIImg.DOFade(0, 0.7f).SetDelay(0.4f).OnComplete(() => Destroy(chickUIImg.gameObject));
 
                 AudioManager.Instance.PlayEffect("getchick");
             }

@@ -44,7 +44,7 @@ public class ItemSpawnManager : MonoBehaviour
     }
     void ItemInstance()
     {
-        if (itemTotal <= itemMaxNum)
+        if (itemTotal < itemMaxNum)
         {
             Vector2 pos = new Vector2(Random.Range(-2.2f, 2.2f), Random.Range(-3.8f, 3.8f));
             //float랜덤으로 생성하여 0.25 이하라면
