@@ -98,7 +98,7 @@ public static class Program
         {
             Console.WriteLine(slider.name + ": " + slider.value.ToString("0.0", CultureInfo.InvariantCulture) + " / " + slider.maxValue.ToString(CultureInfo.InvariantCulture));
         }
-        foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(Seen))
+        foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(s => s.enabled && Seen(s)))
         {
             Console.WriteLine(sprite.name + " " + (Vector2)sprite.transform.position);
         }

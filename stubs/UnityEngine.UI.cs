@@ -1,5 +1,6 @@
-// Plain stand-in for Unity's UI (namespaces UnityEngine and UnityEngine.UI): the rect transform, texts, images,
-// buttons and sliders that the scripts use. Nothing is drawn; a button is pressed by invoking its onClick.
+// Plain stand-in for Unity's UI (namespaces UnityEngine, UnityEngine.UI and UnityEngine.EventSystems): the rect
+// transform, canvas, texts, images, buttons and sliders that the scripts use, and the raycaster and event system
+// that the scene holds. Nothing is drawn; a button is pressed by invoking its onClick.
 using System;
 using UnityEngine.Events;
 
@@ -16,6 +17,21 @@ namespace UnityEngine
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
     }
+
+    public enum RenderMode { ScreenSpaceCamera }
+
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+        public Camera worldCamera;
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : Behaviour { }
+
+    public class StandaloneInputModule : Behaviour { }
 }
 
 namespace UnityEngine.UI
@@ -35,6 +51,8 @@ namespace UnityEngine.UI
         public string text = "";
         public int fontSize = 14;
     }
+
+    public class GraphicRaycaster : Behaviour { }
 
     public class Button : Behaviour
     {

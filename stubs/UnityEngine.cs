@@ -559,6 +559,7 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
+        public bool enabled = true;
         public Sprite sprite;
         public Color color = Color.white;
     }

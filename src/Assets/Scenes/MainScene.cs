@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using EZObjectPools;
 using Percent.Event;
@@ -218,6 +219,11 @@ public static class MainScene
         GameObject canvas = UI("Canvas", null);
         canvas.SetActive(false);
         canvas.transform.localScale = Vector3.one * (10f / 1920f);
+        Canvas uiCanvas = canvas.AddComponent<Canvas>();
+        uiCanvas.renderMode = RenderMode.ScreenSpaceCamera;
+        uiCanvas.worldCamera = myCamera;
+        canvas.AddComponent<GraphicRaycaster>();
+        new GameObject("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule));
         UIManager ui = canvas.AddComponent<UIManager>();
 
         PlayerUpgradeManager upgrade = UI("playerUpgradeMgr", canvas).AddComponent<PlayerUpgradeManager>();
@@ -525,7 +531,7 @@ public static class MainScene
     {
         GameObject go = UI(name, parent, x, y);
         go.AddComponent<Image>();
-        go.AddComponent<Text>().text = caption;
+        Label(name, go, caption, 0, 0);
         Button button = go.AddComponent<Button>();
         if (onClick != null)
         {
