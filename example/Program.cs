@@ -98,7 +98,7 @@ public static class Program
         {
             Console.WriteLine(slider.name + ": " + slider.value.ToString("0.0", CultureInfo.InvariantCulture) + " / " + slider.maxValue.ToString(CultureInfo.InvariantCulture));
         }
-        foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(s => s.enabled && Seen(s)))
+        foreach (SpriteRenderer sprite in UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(Seen))
         {
             Console.WriteLine(sprite.name + " " + (Vector2)sprite.transform.position);
         }

@@ -559,7 +559,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public bool enabled = true;
         public Sprite sprite;
         public Color color = Color.white;
     }
