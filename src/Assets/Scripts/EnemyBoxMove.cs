@@ -78,7 +78,7 @@ public class EnemyBoxMove : MonoBehaviour {
 		{
 			myHP = myHP - GameDataManager.Instance.ballPower;
 			HPUpdate ();
-			HitByBallDataUpadate ();
+			HitByBallDataUpdate ();
 		}
    }
 
@@ -173,7 +173,7 @@ public class EnemyBoxMove : MonoBehaviour {
 		transform.DOScale (scale, 0.2f);
 	}
 
-	void HitByBallDataUpadate()
+	void HitByBallDataUpdate()
 	{
 		GameDataManager.Instance.gameScore = GameDataManager.Instance.gameScore + GameDataManager.Instance.ballPower;
 		GameDataManager.Instance.gameCoin = GameDataManager.Instance.gameCoin + GameDataManager.Instance.ballPower;

@@ -13,8 +13,8 @@ public class InappAnimation : MonoBehaviour
 	void OnEnable ()
 	{
         ChickAnimation0();
-        ChickAnmation2();
-        ChickenAnmation0();
+        ChickAnimation2();
+        ChickenAnimation0();
     }
 
     void OnDisable ()
@@ -39,31 +39,31 @@ public class InappAnimation : MonoBehaviour
 		chick0.DORotate(rot, time).OnComplete(ChickAnimation0);
 	}
 
-	void ChickAnmation2()
+	void ChickAnimation2()
 	{
 		Vector3 rot = new Vector3 (0, 0, 21);
 		float time = Random.Range(0.7f, 1.2f);
-		chick1.DORotate(rot, time).OnComplete(ChickAnmation3);
+		chick1.DORotate(rot, time).OnComplete(ChickAnimation3);
 	}
-    void ChickAnmation3()
+    void ChickAnimation3()
 	{
 		Vector3 rot = new Vector3 (0, 0, -7);
 		float time = Random.Range(0.7f, 1.2f);
-		chick1.DORotate(rot, time).OnComplete(ChickAnmation2);
+		chick1.DORotate(rot, time).OnComplete(ChickAnimation2);
 	}
 
-	void ChickenAnmation0()
+	void ChickenAnimation0()
 	{
 		Vector3 rot = new Vector3 (0, 0, 18);
 		float time = Random.Range(0.7f, 1.2f);
-		chicken.DORotate(rot, time).OnComplete(ChickenAnmation1);
+		chicken.DORotate(rot, time).OnComplete(ChickenAnimation1);
 	}
 
-	void ChickenAnmation1()
+	void ChickenAnimation1()
 	{
 		Vector3 rot = new Vector3 (0, 0, 2);
 		float time = Random.Range(0.7f, 1.2f);
-		chicken.DORotate(rot, time).OnComplete(ChickenAnmation0);
+		chicken.DORotate(rot, time).OnComplete(ChickenAnimation0);
 	}
 
     

@@ -159,7 +159,7 @@ public class PetGetButtonOnTheRight : MonoBehaviour
                     }
                     if (myPetDataNum == 3)
                     {
-                        UpgradePetChocolateDUration();
+                        UpgradePetChocolateDuration();
                     }
 
                     GameDataManager.Instance.PetDataSettingSave();
@@ -248,7 +248,7 @@ public class PetGetButtonOnTheRight : MonoBehaviour
         GameDataManager.Instance.petLv[2] = PetMoveBrown.Instance.petLv2;
     }
 
-    void UpgradePetChocolateDUration() //초코색 강화.
+    void UpgradePetChocolateDuration() //초코색 강화.
     {
         PetMoveChocolate.Instance.petChocolatePooDuration = ObscuredPrefs.GetFloat("PetChocolatePooDuration", 10f);
         PetMoveChocolate.Instance.petLv3 = ObscuredPrefs.GetInt("Pet3Level", 1);

@@ -314,7 +314,7 @@ public class PetUIManager : MonoBehaviour
         gotchatxt.GetComponent<RectTransform>().DOScale(1, 0.5f).SetEase(Ease.OutBack).SetDelay(4).OnComplete(() =>
         {
 
-            SetPetSlotFirstTIme();
+            SetPetSlotFirstTime();
             PetGetBtnGotchaPopup();
         });
     }
@@ -331,7 +331,7 @@ public class PetUIManager : MonoBehaviour
     {
         AudioManager.Instance.PlayEffect("getchick");
     }
-    void SetPetSlotFirstTIme()
+    void SetPetSlotFirstTime()
     {
         for (int i = 0; i < GameDataManager.Instance.petNumIhave; i++)
         {

@@ -658,7 +658,7 @@ public class UIManager : MonoBehaviour
         if (!RevivalOnce)
         {
             //ending point data setting
-            GameDataManager.Instance.EndingDataSettig();
+            GameDataManager.Instance.EndingDataSetting();
             touchPannel.SetActive(false);
 
             DeadParticle.Play();
@@ -710,7 +710,7 @@ public class UIManager : MonoBehaviour
         else
         {
             //ending point data setting
-            GameDataManager.Instance.EndingDataSettig();
+            GameDataManager.Instance.EndingDataSetting();
             touchPannel.SetActive(false);
 
             // black UI Setting

@@ -224,7 +224,7 @@ public class PlayerMove : MonoBehaviour
     }
 
     //컨티뉴 후 부활.
-    public void CountinueCharacterSetting()
+    public void ContinueCharacterSetting()
     {
         playerLive = true;
         total = 0;

@@ -11,12 +11,12 @@ public class PetPool : MonoBehaviour
             PetPool.Instance = this;
         }
         
-        PetInstanciate();
+        PetInstantiate();
     }
     
     public GameObject[] PetObj;
     
-    public void PetInstanciate()
+    public void PetInstantiate()
     {
         for (int i = 0; i < GameDataManager.Instance.petColorIhave.Length; i++)
         {

@@ -324,7 +324,7 @@ public class EnemySpawnManager : MonoBehaviour
             b.HPUpdate();
         }
 
-        PlayerMove.Instance.CountinueCharacterSetting();
+        PlayerMove.Instance.ContinueCharacterSetting();
 
         Invoke("SpawnStart", 1);
 

@@ -292,7 +292,7 @@ public class GameDataManager : MonoBehaviour
 
 
 
-    public void EndingDataSettig()
+    public void EndingDataSetting()
     {
         if(gameScore > gameScoreBest)
         {
