@@ -123,7 +123,7 @@ public static class MainScene
         itemPush.myParticle = World("myParticle", itemPushObj).AddComponent<ParticleSystem>();
 
         GameObject itemTripleObj = World("goItemTriple", prefabs);
-        itemTriple triple = itemTripleObj.AddComponent<itemTriple>();
+        ItemTriple triple = itemTripleObj.AddComponent<ItemTriple>();
         triple.myCircleCol = Circle(itemTripleObj, 0.3f, true);
         triple.icon = Sprite("icon", itemTripleObj).GetComponent<SpriteRenderer>();
         triple.myParticle = World("myParticle", itemTripleObj).AddComponent<ParticleSystem>();

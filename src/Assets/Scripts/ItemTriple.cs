@@ -1,7 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 
-public class itemTriple : MonoBehaviour {
+public class ItemTriple : MonoBehaviour {
 	public CircleCollider2D myCircleCol;
 	public SpriteRenderer icon;
 	public ParticleSystem myParticle;

@@ -163,7 +163,7 @@ public class PlayerMove : MonoBehaviour
         }
 
         //아이템 획득. 에그밤은 아이템이 알아서 터짐.
-        if (other.GetComponent<itemTriple>() != null)
+        if (other.GetComponent<ItemTriple>() != null)
         {
             isTriple = true;
             tripleTotal = 0;
