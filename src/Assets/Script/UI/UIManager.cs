@@ -22,7 +22,7 @@ public class UIManager : MonoBehaviour
     //White Circle Animation target
     public GameObject whiteCircle;   
     //point get once
-    bool isSetedStartCoin;
+    bool isStartCoinSet;
     //////
    
     [Header("Title UI")]
@@ -313,7 +313,7 @@ public class UIManager : MonoBehaviour
         logo7.SetActive(false);
 
         //isStartCoin
-        isSetedStartCoin = false;
+        isStartCoinSet = false;
 
         //RevivalOnce
         RevivalOnce = false;
@@ -749,14 +749,14 @@ public class UIManager : MonoBehaviour
         goTearsSliderR.SetActive(true);
 
         float tearsValue = 0;
-        float tearsMaximVal = tearsSliderLeft.maxValue;
+        float tearsMaxValue = tearsSliderLeft.maxValue;
 
         while (true)
         {
             tearsValue += Time.deltaTime;
             tearsSliderLeft.value = tearsValue;
             tearsSliderRight.value = tearsValue;
-            if (tearsValue >= tearsMaximVal)
+            if (tearsValue >= tearsMaxValue)
             {
                 AudioManager.Instance.PlayEffect("gameoverclose");
                 break;
@@ -824,7 +824,7 @@ public class UIManager : MonoBehaviour
         Vector3 oVec = new Vector3(0, 0, -10);
         PlayerMove.Instance.myCamera.transform.DOMove(oVec, 0.3f);
 
-        EnemySpawnManager.Instance.OnemoreHashSetIn();
+        EnemySpawnManager.Instance.ContinueSetting();
 
         //Log Analytics
         GoogleAnalyticsV3.instance.LogEvent("Ad", "Ad", "continue", 1);
@@ -858,11 +858,11 @@ public class UIManager : MonoBehaviour
 
     public void startCoinSettingOnce()
     {
-        if (!isSetedStartCoin)
+        if (!isStartCoinSet)
         {
             AudioManager.Instance.PlayEffect("start"); // start sound;
             startCoin = GameDataManager.Instance.gameCoin;
-            isSetedStartCoin = true;
+            isStartCoinSet = true;
         }
     }
 

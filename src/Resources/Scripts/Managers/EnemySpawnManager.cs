@@ -261,14 +261,14 @@ public class EnemySpawnManager : MonoBehaviour
                             enemyBoxList[i].RemoveThis();
 
 
-                            GameObject botgo = null;
-                            enemyObjectPool.TryGetNextObject(oldBoxPosition, Quaternion.identity, out botgo);
+                            GameObject newBox = null;
+                            enemyObjectPool.TryGetNextObject(oldBoxPosition, Quaternion.identity, out newBox);
 
 
-                            if (botgo)
+                            if (newBox)
                             {
-                                botgo.SetActive(true);
-                                EnemyBoxMove boxScript = botgo.GetComponent<EnemyBoxMove>();
+                                newBox.SetActive(true);
+                                EnemyBoxMove boxScript = newBox.GetComponent<EnemyBoxMove>();
 
                                 boxScript.SetHP(newEnemyCur);
 
@@ -301,7 +301,7 @@ public class EnemySpawnManager : MonoBehaviour
             return;
     }
 
-    public void OnemoreHashSetIn()
+    public void ContinueSetting()
     {
         GameDataManager.Instance.player.transform.position = Vector2.zero;
         HashSet<EnemyBoxMove> oneMoreSet = new HashSet<EnemyBoxMove>();
@@ -318,10 +318,10 @@ public class EnemySpawnManager : MonoBehaviour
         }
 
 
-        foreach (EnemyBoxMove b in oneMoreSet)
+        foreach (EnemyBoxMove box in oneMoreSet)
         {
-            b.myHP = 0;
-            b.HPUpdate();
+            box.myHP = 0;
+            box.HPUpdate();
         }
 
         PlayerMove.Instance.ContinueCharacterSetting();

@@ -331,8 +331,8 @@ public class GameDataManager : MonoBehaviour
         boxStartHP = ObscuredPrefs.GetInt("BallPower", ballPower);
 
         float total = 0f;
-        float addTimmer = 3.8f;
-        float addTimmerMinimam = 2.5f;
+        float addTimer = 3.8f;
+        float addTimerMinimum = 2.5f;
 
         int petAdded0 = 0;
         int petAdded1 = 0;
@@ -355,10 +355,10 @@ public class GameDataManager : MonoBehaviour
         {
             petAdded3 = petLv[3] / 3 + 3;
         }
-        int ballPowerAddedByRotateSpeed = fireSpeedLv / 3;
-        if (ballPowerAddedByRotateSpeed >= 1)
+        int ballPowerAddedByFireSpeed = fireSpeedLv / 3;
+        if (ballPowerAddedByFireSpeed >= 1)
         {
-            boxStartHP = boxStartHP * ballPowerAddedByRotateSpeed;
+            boxStartHP = boxStartHP * ballPowerAddedByFireSpeed;
         }
 
 
@@ -368,11 +368,11 @@ public class GameDataManager : MonoBehaviour
         {
             total += Time.deltaTime;
 
-            if (total >= addTimmer)
+            if (total >= addTimer)
             {
                 boxStartHP++;
-                if (addTimmer >= addTimmerMinimam)
-                    addTimmer = addTimmer - 0.1f;
+                if (addTimer >= addTimerMinimum)
+                    addTimer = addTimer - 0.1f;
                 if (EnemyBoxSpawnSpeed >= 0.25)
                     EnemyBoxSpawnSpeed = EnemyBoxSpawnSpeed - 0.01f;
                 total = 0f;
@@ -404,8 +404,8 @@ public class GameDataManager : MonoBehaviour
 
 
         float total = 0f;
-        float addTimmer = 3.8f;
-        float addTimmerMinimam = 2.5f;
+        float addTimer = 3.8f;
+        float addTimerMinimum = 2.5f;
 
         int petAdded0 = 0;
         int petAdded1 = 0;
@@ -428,10 +428,10 @@ public class GameDataManager : MonoBehaviour
         {
             petAdded3 = petLv[3] / 3 + 3;
         }
-        int ballPowerAddedByRotateSpeed = fireSpeedLv / 3;
-        if (ballPowerAddedByRotateSpeed >= 1 && lastBoxHP <= 1)
+        int ballPowerAddedByFireSpeed = fireSpeedLv / 3;
+        if (ballPowerAddedByFireSpeed >= 1 && lastBoxHP <= 1)
         {
-            boxStartHP = boxStartHP * ballPowerAddedByRotateSpeed;
+            boxStartHP = boxStartHP * ballPowerAddedByFireSpeed;
         }
 
         if (lastBoxHP <= 1)
@@ -441,11 +441,11 @@ public class GameDataManager : MonoBehaviour
         {
             total += Time.deltaTime;
 
-            if (total >= addTimmer)
+            if (total >= addTimer)
             {
                 boxStartHP++;
-                if (addTimmer >= addTimmerMinimam)
-                    addTimmer = addTimmer - 0.1f;
+                if (addTimer >= addTimerMinimum)
+                    addTimer = addTimer - 0.1f;
                 if (EnemyBoxSpawnSpeed >= 0.25)
                     EnemyBoxSpawnSpeed = EnemyBoxSpawnSpeed - 0.01f;
                 total = 0f;
