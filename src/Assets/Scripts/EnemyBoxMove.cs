@@ -68,8 +68,7 @@ public class EnemyBoxMove : MonoBehaviour {
 
 	void EnemyDeadParticleOn()
 	{
-		Vector2 v2 = new Vector2 (transform.position.x, transform.position.y);
-		EnemySpawnManager.Instance.EnemyParticleOn (v2);
+		EnemySpawnManager.Instance.EnemyParticleOn (transform.position);
 	}
 
    void OnCollisionExit2D (Collision2D coll)

@@ -142,13 +142,13 @@ public class FollowBtnWhite : MonoBehaviour
                     {
                         Debug.Log("i = " + i);
                         Debug.Log("j = " + j);
-                        int a = GameDataManager.Instance.petSlotData[j];
-                        GameDataManager.Instance.petSlotData[i] = a;
+                        int petNum = GameDataManager.Instance.petSlotData[j];
+                        GameDataManager.Instance.petSlotData[i] = petNum;
                         GameDataManager.Instance.petSlotData[j] = 0;
-                        PetUIManager.Instance.petSlot[i].GetComponent<Image>().sprite = PetUIManager.Instance.petChickIcon[a - 1].GetComponent<Image>().sprite;
+                        PetUIManager.Instance.petSlot[i].GetComponent<Image>().sprite = PetUIManager.Instance.petChickIcon[petNum - 1].GetComponent<Image>().sprite;
                         PetUIManager.Instance.petSlot[j].GetComponent<Image>().sprite = PetUIManager.Instance.imgEmptySlot.GetComponent<Image>().sprite;
 
-                        PetUIManager.Instance.txtPetEmptySlot[i].text = "Lv." + GameDataManager.Instance.petLv[a - 1];
+                        PetUIManager.Instance.txtPetEmptySlot[i].text = "Lv." + GameDataManager.Instance.petLv[petNum - 1];
                         PetUIManager.Instance.txtPetEmptySlot[j].text = "Follow";
 
 

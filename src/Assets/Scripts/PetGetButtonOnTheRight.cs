@@ -65,11 +65,11 @@ public class PetGetButtonOnTheRight : MonoBehaviour
                 goTxtTime.SetActive(false);
                 goTxtPrice.SetActive(false);
                 string inputString = "Lv."; // "Lv.1"->"Lv.2"(MAX)
-                int a = GameDataManager.Instance.petLv[myPetDataNum] + 1;
+                int nextLv = GameDataManager.Instance.petLv[myPetDataNum] + 1;
                 inputString = inputString.Insert(inputString.Length, GameDataManager.Instance.petLv[myPetDataNum].ToString());
                 inputString = inputString.Insert(inputString.Length, "->Lv.");
-                inputString = inputString.Insert(inputString.Length, a.ToString());
-                if(a >= 100)
+                inputString = inputString.Insert(inputString.Length, nextLv.ToString());
+                if(nextLv >= 100)
                 {
                     inputString = inputString.Insert(inputString.Length, "(MAX)");
                 }
@@ -88,8 +88,8 @@ public class PetGetButtonOnTheRight : MonoBehaviour
                 goTxtTime.SetActive(false);
                 goTxtPrice.SetActive(false);
                 string inputString = "Lv.";
-                int a = GameDataManager.Instance.petLv[myPetDataNum] ;
-                inputString = inputString.Insert(inputString.Length, a.ToString());
+                int lv = GameDataManager.Instance.petLv[myPetDataNum] ;
+                inputString = inputString.Insert(inputString.Length, lv.ToString());
                 inputString = inputString.Insert(inputString.Length, "(MAX)");
                 goTxtLv.GetComponent<Text>().text = inputString;
 
@@ -114,9 +114,9 @@ public class PetGetButtonOnTheRight : MonoBehaviour
                 PetUIManager.Instance.autoSetPetNum = myPetDataNum;
 
                 //투명도 0 > 255
-                Color a = PetUIManager.Instance.goPetColorIcon.GetComponent<Image>().color;
-                a.a = 1f;
-                PetUIManager.Instance.goPetColorIcon.GetComponent<Image>().color = a;
+                Color color = PetUIManager.Instance.goPetColorIcon.GetComponent<Image>().color;
+                color.a = 1f;
+                PetUIManager.Instance.goPetColorIcon.GetComponent<Image>().color = color;
 
                 PetUIManager.Instance.goPetColorChick.GetComponent<Image>().sprite = PetUIManager.Instance.petChickIcon[myPetDataNum].GetComponent<Image>().sprite;
                 PetUIManager.Instance.goPetColorChick.GetComponent<RectTransform>().position = PetUIManager.Instance.petChickIcon[myPetDataNum].GetComponent<RectTransform>().position;

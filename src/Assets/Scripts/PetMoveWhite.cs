@@ -89,10 +89,10 @@ public class PetMoveWhite : MonoBehaviour {
 
         if (total >= petWhiteFireSpeed)
         {
-            GameObject PetBullet = null;
-            PetBulletObjectPool.TryGetNextObject(shootingPos.position, Quaternion.identity , out PetBullet);
+            GameObject petBullet = null;
+            PetBulletObjectPool.TryGetNextObject(shootingPos.position, Quaternion.identity , out petBullet);
 
-            if (PetBullet)
+            if (petBullet)
             {
                 //발사후 뒤로 빠지는 모션. (Scaling으로 대체)
                 transform.DOScale(1.2f, 0.1f).OnComplete(() => {
@@ -102,8 +102,7 @@ public class PetMoveWhite : MonoBehaviour {
 
                 Vector2 shootingDirection = shootingPos.position - centerPos.position;
 
-                PetBluetBullet tmpScript = PetBullet.GetComponent<PetBluetBullet>();
-                tmpScript.PetShootingAddForce(shootingDirection);
+                petBullet.GetComponent<PetBluetBullet>().PetShootingAddForce(shootingDirection);
             }
 
             total = 0;

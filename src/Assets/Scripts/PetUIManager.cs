@@ -38,7 +38,7 @@ public class PetUIManager : MonoBehaviour
     public int autoSetPetNum = 0;
 
 
-    DateTime FirstTime;
+    DateTime firstTime;
     DateTime pet0Time;
     DateTime pet1Time;
     DateTime pet2Time;
@@ -68,11 +68,11 @@ public class PetUIManager : MonoBehaviour
         GameDataManager.Instance.startDateSettingOnce = true;
         ObscuredPrefs.SetBool("SetStartTime", GameDataManager.Instance.startDateSettingOnce);
         
-        FirstTime = DateTime.Now;
-        pet0Time = FirstTime.AddMinutes(30);
-        pet1Time = FirstTime.AddHours(6);
-        pet2Time = FirstTime.AddHours(24);
-        pet3Time = FirstTime.AddDays(2);
+        firstTime = DateTime.Now;
+        pet0Time = firstTime.AddMinutes(30);
+        pet1Time = firstTime.AddHours(6);
+        pet2Time = firstTime.AddHours(24);
+        pet3Time = firstTime.AddDays(2);
         
         ObscuredPrefs.SetString("Pet0Time", pet0Time.ToString());
         ObscuredPrefs.SetString("Pet1Time", pet1Time.ToString());
@@ -82,15 +82,11 @@ public class PetUIManager : MonoBehaviour
 
     void TimeLoad()
     {
-        string LoadPet0Time = ObscuredPrefs.GetString("Pet0Time");
-        string LoadPet1Time = ObscuredPrefs.GetString("Pet1Time");
-        string LoadPet2Time = ObscuredPrefs.GetString("Pet2Time");
-        string LoadPet3Time = ObscuredPrefs.GetString("Pet3Time");
         
-        pet0Time = DateTime.Parse(LoadPet0Time);
-        pet1Time = DateTime.Parse(LoadPet1Time);
-        pet2Time = DateTime.Parse(LoadPet2Time);
-        pet3Time = DateTime.Parse(LoadPet3Time);
+        pet0Time = DateTime.Parse(ObscuredPrefs.GetString("Pet0Time"));
+        pet1Time = DateTime.Parse(ObscuredPrefs.GetString("Pet1Time"));
+        pet2Time = DateTime.Parse(ObscuredPrefs.GetString("Pet2Time"));
+        pet3Time = DateTime.Parse(ObscuredPrefs.GetString("Pet3Time"));
     }
 
     void Update()
@@ -101,44 +97,40 @@ public class PetUIManager : MonoBehaviour
         onTheRightBtn[3].GetComponent<PetGetButtonOnTheRight>().CheckPetIhaveOrNot();
 
         //현재시간 계산.
-        TimeSpan PetLeftTime_0 = pet0Time - DateTime.Now;
-        string _text0 = string.Format("{0} : {1} : {2}", PetLeftTime_0.Hours, PetLeftTime_0.Minutes, PetLeftTime_0.Seconds);
-        petTimeLeft[0].text = _text0;
+        TimeSpan pet0LeftTime = pet0Time - DateTime.Now;
+        petTimeLeft[0].text = string.Format("{0} : {1} : {2}", pet0LeftTime.Hours, pet0LeftTime.Minutes, pet0LeftTime.Seconds);
 
-        if (PetLeftTime_0.Days <= 0 && PetLeftTime_0.Hours <= 0 && PetLeftTime_0.Minutes <= 0 && PetLeftTime_0.Seconds <= 0)
+        if (pet0LeftTime.Days <= 0 && pet0LeftTime.Hours <= 0 && pet0LeftTime.Minutes <= 0 && pet0LeftTime.Seconds <= 0)
         {
             GameDataManager.Instance.petPrice[0] = 0;
             petTimeLeft[0].text = " ";
             onTheRightBtn[0].GetComponent<PetGetButtonOnTheRight>().CheckPetIhaveOrNot();
         }
         //현재시간 계산.
-        TimeSpan PetLeftTime_1 = pet1Time - DateTime.Now;
-        string _text1 = string.Format("{0} : {1} : {2}", PetLeftTime_1.Hours, PetLeftTime_1.Minutes, PetLeftTime_1.Seconds);
-        petTimeLeft[1].text = _text1;
+        TimeSpan pet1LeftTime = pet1Time - DateTime.Now;
+        petTimeLeft[1].text = string.Format("{0} : {1} : {2}", pet1LeftTime.Hours, pet1LeftTime.Minutes, pet1LeftTime.Seconds);
 
-        if (PetLeftTime_1.Days <= 0 && PetLeftTime_1.Hours <= 0 && PetLeftTime_1.Minutes <= 0 && PetLeftTime_1.Seconds <= 0)
+        if (pet1LeftTime.Days <= 0 && pet1LeftTime.Hours <= 0 && pet1LeftTime.Minutes <= 0 && pet1LeftTime.Seconds <= 0)
         {
             GameDataManager.Instance.petPrice[1] = 0;
             petTimeLeft[1].text = " ";
             onTheRightBtn[1].GetComponent<PetGetButtonOnTheRight>().CheckPetIhaveOrNot();
         }
         //현재시간 계산.
-        TimeSpan PetLeftTime_2 = pet2Time - DateTime.Now;
-        string _text2 = string.Format("{0} : {1} : {2}", PetLeftTime_2.Hours, PetLeftTime_2.Minutes, PetLeftTime_2.Seconds);
-        petTimeLeft[2].text = _text2;
+        TimeSpan pet2LeftTime = pet2Time - DateTime.Now;
+        petTimeLeft[2].text = string.Format("{0} : {1} : {2}", pet2LeftTime.Hours, pet2LeftTime.Minutes, pet2LeftTime.Seconds);
 
-        if (PetLeftTime_2.Days <= 0 && PetLeftTime_2.Hours <= 0 && PetLeftTime_2.Minutes <= 0 && PetLeftTime_2.Seconds <= 0)
+        if (pet2LeftTime.Days <= 0 && pet2LeftTime.Hours <= 0 && pet2LeftTime.Minutes <= 0 && pet2LeftTime.Seconds <= 0)
         {
             GameDataManager.Instance.petPrice[2] = 0;
             petTimeLeft[2].text = " ";
             onTheRightBtn[2].GetComponent<PetGetButtonOnTheRight>().CheckPetIhaveOrNot();
         }
         //현재시간 계산.
-        TimeSpan PetLeftTime_3 = pet3Time - DateTime.Now;
-        string _text3 = string.Format("{0} : {1} : {2} : {3}", PetLeftTime_3.Days, PetLeftTime_3.Hours, PetLeftTime_3.Minutes, PetLeftTime_3.Seconds);
-        petTimeLeft[3].text = _text3;
+        TimeSpan pet3LeftTime = pet3Time - DateTime.Now;
+        petTimeLeft[3].text = string.Format("{0} : {1} : {2} : {3}", pet3LeftTime.Days, pet3LeftTime.Hours, pet3LeftTime.Minutes, pet3LeftTime.Seconds);
 
-        if (PetLeftTime_3.Days <= 0 && PetLeftTime_3.Hours <= 0 && PetLeftTime_3.Minutes <= 0 && PetLeftTime_3.Seconds <= 0)
+        if (pet3LeftTime.Days <= 0 && pet3LeftTime.Hours <= 0 && pet3LeftTime.Minutes <= 0 && pet3LeftTime.Seconds <= 0)
         {
             GameDataManager.Instance.petPrice[3] = 0;
             petTimeLeft[3].text = " ";
@@ -303,11 +295,11 @@ public class PetUIManager : MonoBehaviour
         goPetColorChick.GetComponent<RectTransform>().DOScale(0, 0f);
         goPetColorChick.GetComponent<RectTransform>().DOScale(1.5f, 0.7f).SetEase(Ease.OutBack).SetDelay(3.8f);
 
-        string _Txt = "What a beautiful \n";
-        _Txt = _Txt.Insert(_Txt.Length, strPetColor);
-        _Txt = _Txt.Insert(_Txt.Length, " Chick!!!");
+        string gotchaText = "What a beautiful \n";
+        gotchaText = gotchaText.Insert(gotchaText.Length, strPetColor);
+        gotchaText = gotchaText.Insert(gotchaText.Length, " Chick!!!");
 
-        gotchatxt.text = _Txt;
+        gotchatxt.text = gotchaText;
 
         gotchatxt.DOFade(0, 0);
         gotchatxt.DOFade(1, 0.1f).SetDelay(4);
@@ -433,7 +425,7 @@ public class PetUIManager : MonoBehaviour
         UIManager.Instance.btnSetting.GetComponent<RectTransform>().DOAnchorPosX(-497, 0.3f);
         //petIcon
         backBtn.GetComponent<RectTransform>().DOAnchorPosX(-300, 0.5f).SetDelay(0.2f);
-        iconChicketn.GetComponent<RectTransform>().DOAnchorPosX(1288, 0.8f).SetDelay(0.2f); ;
+        iconChicketn.GetComponent<RectTransform>().DOAnchorPosX(1288, 0.8f).SetDelay(0.2f);
         petSlot[0].GetComponent<RectTransform>().DOAnchorPosX(1550, 0.8f).SetDelay(0.3f);
         petSlot[1].GetComponent<RectTransform>().DOAnchorPosX(1550, 0.8f).SetDelay(0.4f);
         petSlot[2].GetComponent<RectTransform>().DOAnchorPosX(1550, 0.8f).SetDelay(0.5f);

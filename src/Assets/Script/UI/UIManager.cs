@@ -821,8 +821,7 @@ public class UIManager : MonoBehaviour
             });
 
         PlayerMove.Instance.myCamera.DOOrthoSize(5, 0.3f);
-        Vector3 oVec = new Vector3(0, 0, -10);
-        PlayerMove.Instance.myCamera.transform.DOMove(oVec, 0.3f);
+        PlayerMove.Instance.myCamera.transform.DOMove(new Vector3(0, 0, -10), 0.3f);
 
         EnemySpawnManager.Instance.ContinueSetting();
 

@@ -210,20 +210,20 @@ public class InappManager : MonoBehaviour
     //업그레이드 버튼 설정
     private void UpgradeButtonSetting()
     {
-        int iLv = GameDataManager.Instance.fireSpeedLv+5;
-        string fText = "Lv."+GameDataManager.Instance.fireSpeedLv.ToString();
-        fText = fText.Insert(fText.Length,"-> Lv."+iLv.ToString());
-        txtFireLv.text = fText;
+        int fireNextLv = GameDataManager.Instance.fireSpeedLv+5;
+        string fireText = "Lv."+GameDataManager.Instance.fireSpeedLv.ToString();
+        fireText = fireText.Insert(fireText.Length,"-> Lv."+fireNextLv.ToString());
+        txtFireLv.text = fireText;
 
-        int iLv1 = GameDataManager.Instance.ballPower+5;
-        string fText1 = "Lv." + GameDataManager.Instance.ballPower.ToString();
-        fText1 = fText1.Insert(fText1.Length, "-> Lv." + iLv1.ToString());
-        txtBallLv.text = fText1;
+        int ballNextLv = GameDataManager.Instance.ballPower+5;
+        string ballText = "Lv." + GameDataManager.Instance.ballPower.ToString();
+        ballText = ballText.Insert(ballText.Length, "-> Lv." + ballNextLv.ToString());
+        txtBallLv.text = ballText;
 
-        int iLv2 = GameDataManager.Instance.rotateSpeedLv+5;
-        string fText2 = "Lv." + GameDataManager.Instance.rotateSpeedLv.ToString();
-        fText2 = fText2.Insert(fText2.Length, "-> Lv." + iLv2.ToString());
-        txtRotateLv.text = fText2;
+        int rotateNextLv = GameDataManager.Instance.rotateSpeedLv+5;
+        string rotateText = "Lv." + GameDataManager.Instance.rotateSpeedLv.ToString();
+        rotateText = rotateText.Insert(rotateText.Length, "-> Lv." + rotateNextLv.ToString());
+        txtRotateLv.text = rotateText;
        
        if(GameDataManager.Instance.fireSpeedLv >= 100)
         {
@@ -365,7 +365,7 @@ public class InappManager : MonoBehaviour
                 Image chickUIImg = Instantiate(uiCoin, inappLayoutGroup.GetComponent<RectTransform>().position, Quaternion.identity);
                 chickUIImg.transform.SetParent(inappLayoutGroup.transform);
                 RectTransform chickTrans = chickUIImg.GetComponent<RectTransform>();
-                chickTrans.sizeDelta = new Vector2(274, 339) * 0.0012f; ;
+                chickTrans.sizeDelta = new Vector2(274, 339) * 0.0012f;
                 Vector3 destination = new Vector3(367, 1033, 1);
 
                 chickTrans.DOAnchorPos(randomPos, 0f);

@@ -49,28 +49,27 @@ public class ItemSpawnManager : MonoBehaviour
             Vector2 pos = new Vector2(Random.Range(-2.2f, 2.2f), Random.Range(-3.8f, 3.8f));
             //float랜덤으로 생성하여 0.25 이하라면
             float randItemNum = Random.Range(0f, 1f);
-            GameObject temp = null;
+            GameObject item = null;
             if (randItemNum < 0.25f)
             {
-                temp = Instantiate(goItemBomb, pos, Quaternion.identity);
+                item = Instantiate(goItemBomb, pos, Quaternion.identity);
             }
             if (randItemNum >= 0.25f && randItemNum < 0.5f)
             {
-                temp = Instantiate(goItemElectronic, pos, Quaternion.identity);
+                item = Instantiate(goItemElectronic, pos, Quaternion.identity);
             }
             if (randItemNum >= 0.5f && randItemNum < 0.75f)
             {
-                temp = Instantiate(goItemPush, pos, Quaternion.identity);
+                item = Instantiate(goItemPush, pos, Quaternion.identity);
             }
             if (randItemNum >= 0.75f)
             {
-                temp = Instantiate(goItemTriple, pos, Quaternion.identity);
+                item = Instantiate(goItemTriple, pos, Quaternion.identity);
             }
             if (GameDataManager.Instance.gameScoreBest < 500)
             {
-                GameObject tutorialPopup = null;
-                tutorialPopup = Instantiate(goTutorial, Vector2.one, Quaternion.identity);
-                tutorialPopup.transform.parent = temp.transform;
+                GameObject tutorialPopup = Instantiate(goTutorial, Vector2.one, Quaternion.identity);
+                tutorialPopup.transform.parent = item.transform;
                 tutorialPopup.transform.localPosition = new Vector2(0.137f, 0.274f);
                 Debug.Log("TUTORIAL");
             }

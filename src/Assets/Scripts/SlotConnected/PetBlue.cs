@@ -95,13 +95,12 @@ public class PetBlue : MonoBehaviour
             
             if (shootingTotal >= shootingDuration)
             {
-                GameObject tempObj = null;
-                PetBulletObjectPool.TryGetNextObject(shootingPos.position, Quaternion.identity, out tempObj);
-                if (tempObj)
+                GameObject petBullet = null;
+                PetBulletObjectPool.TryGetNextObject(shootingPos.position, Quaternion.identity, out petBullet);
+                if (petBullet)
                 {
                     Vector2 moveDir = shootingPos.position - centerPos.position;
-                    PetBluetBullet tempBullet = tempObj.GetComponent<PetBluetBullet>();
-                    tempBullet.PetShootingAddForce(moveDir);
+                    petBullet.GetComponent<PetBluetBullet>().PetShootingAddForce(moveDir);
                     myNeck.transform.localScale = new Vector2(0.5f, 0.5f);
 
                 }

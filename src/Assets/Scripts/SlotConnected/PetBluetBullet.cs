@@ -59,8 +59,8 @@ public class PetBluetBullet : MonoBehaviour
             if (checktotal > checkTime)
             {
                 Vector2 checkPos = new Vector2(transform.position.x, transform.position.y);
-                float checkPosF = Vector2.Distance(currentPos, checkPos);
-                if (checkPosF < 0.3f)
+                float distance = Vector2.Distance(currentPos, checkPos);
+                if (distance < 0.3f)
                 {
                     gameObject.SetActive(false);
                     break;

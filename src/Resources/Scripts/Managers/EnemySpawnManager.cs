@@ -248,9 +248,7 @@ public class EnemySpawnManager : MonoBehaviour
 
                         if (dis <= 0.4f)                            //박스 겹치면 box 합치기
                         {
-                            int newEnemyCur = 0;
-
-                            newEnemyCur = enemyBoxList[i].myHP + enemyBoxList[j].myHP;
+                            int mergedHP = enemyBoxList[i].myHP + enemyBoxList[j].myHP;
 
 
                             Vector2 oldBoxPosition = enemyBoxList[i].transform.position;
@@ -270,7 +268,7 @@ public class EnemySpawnManager : MonoBehaviour
                                 newBox.SetActive(true);
                                 EnemyBoxMove boxScript = newBox.GetComponent<EnemyBoxMove>();
 
-                                boxScript.SetHP(newEnemyCur);
+                                boxScript.SetHP(mergedHP);
 
                                 enemyBoxList.Add(boxScript);
                                 break;
